@@ -36,6 +36,10 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 return false;
             }
+            if (u.StartsWith("/"))
+            {
+                return true;
+            }
             Uri parsed;
             return !Uri.TryCreate(u, UriKind.Absolute, out parsed);
         }

@@ -25,14 +25,13 @@ namespace eWebEditorExt.Web.eWebEditorExt
 
         #region 属性区域
 
-        private string _currentFolder;
         /// <summary>
         /// 当前目录
         /// </summary>
         public string CurrentFolder
         {
-            get { return _currentFolder; }
-            set { _currentFolder = value; }
+            get { return (string)ViewState["CurrentFolder"]; }
+            set { ViewState["CurrentFolder"] = value; }
         }
 
         private string _upFolder;
@@ -237,9 +236,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                 {
                     DataRow dr = dt.NewRow();
                     dr["FolderType"] = "jc_style/img/folder.gif";
-                    dr["FolderName"] = folder.Substring(folder.LastIndexOf("\\") + 1);
+                    dr["FolderName"] = Path.GetFileName(folder);
                     dr["FolderPostTime"] = Directory.GetCreationTime(folder);
-                    dr["FolderPath"] = FolderPath + folder.Substring(folder.LastIndexOf("\\") + 1);
+                    dr["FolderPath"] = FolderPath + Path.GetFileName(folder);
                     dt.Rows.Add(dr);
                 }
             }
@@ -361,9 +360,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                             dr["FolderType"] = "jc_style/img/unknow.gif";
                             break;
                     }
-                    dr["FolderName"] = file.Substring(file.LastIndexOf("\\") + 1);
+                    dr["FolderName"] = Path.GetFileName(file);
                     dr["FolderPostTime"] = File.GetCreationTime(file);
-                    dr["FolderPath"] = FolderPath + file.Substring(file.LastIndexOf("\\") + 1);
+                    dr["FolderPath"] = FolderPath + Path.GetFileName(file);
                     dt.Rows.Add(dr);
                 }
             }

@@ -41,6 +41,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
             s=s.Replace(":","");
             s=s.Replace("-","");
             s=s.Replace(" ","");
+            s=s.Replace("/","");
             s = s + FileExtName;
             return s;
         }

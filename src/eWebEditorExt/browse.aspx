@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="browse.aspx.cs" Inherits="eWebEditorExt.Web.eWebEditorExt.browse" %>
