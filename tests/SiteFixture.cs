@@ -85,6 +85,17 @@ namespace eWebEditorExt.Web.Tests
             File.WriteAllText(MapPath("eWebEditorExt/jc_inc/" + name), xml + "</" + root + ">\n");
         }
 
+        /// <summary>上传目录为 /UploadFile/，图片 .jpg|.png、Flash .swf、视频 .mp3、文件 .txt，图片以外各 100 KB。</summary>
+        public void WriteUploadSettings(string imageSize, string watermark)
+        {
+            WriteConfig("GenerateConfigInfo.config", "GenerateConfigInfo", new Dictionary<string, string>
+            {
+                { "UpLoadPath", "/UploadFile/" }, { "UpLoadImageAllowType", ".jpg|.png" }, { "UpLoadImageAllowSize", imageSize },
+                { "UpLoadFlashAllowType", ".swf" }, { "UpLoadFlashAllowSize", "100" }, { "UpLoadVideoAllowType", ".mp3" }, { "UpLoadVideoAllowSize", "100" },
+                { "UpLoadOtherAllowType", ".txt" }, { "UpLoadOtherAllowSize", "100" }, { "ImageWaterMarkAllow", watermark }
+            });
+        }
+
         /// <summary>页面上的隐藏域、文本框、选中的单选项和下拉框的第一项，即浏览器原样回发的值。</summary>
         public static Dictionary<string, string> FormFields(string html)
         {
