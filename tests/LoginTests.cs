@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net;
 using Xunit;
 
@@ -31,7 +30,7 @@ namespace eWebEditorExt.Web.Tests
         public void WrongPasswordGoesBackToLogin()
         {
             var client = _site.NewClient();
-            var response = SiteFixture.PostBack(client, "syslogin.aspx", new Dictionary<string, string> { { "txt_adminName", "admin" }, { "txt_pwd", "wrong" }, { "btn_login", "登 录" } });
+            var response = SiteFixture.LogIn(client, "admin", "wrong");
             Assert.Equal("/eWebEditorExt/syslogin.aspx", SiteFixture.Location(response));
             Assert.Equal("/eWebEditorExt/error.aspx?label=你还没有登陆！", SiteFixture.Location(client.GetAsync("manage_index.aspx").Result));
         }

@@ -31,7 +31,7 @@ namespace eWebEditorExt.Web.Tests
                 var response = SiteFixture.PostBack(_site.LoggedIn(), "manage_modifyPassWord.aspx", Passwords("admin", "admin", "boss", "新密码1"));
                 Assert.Equal("/eWebEditorExt/manage_modifyPassWord.aspx", SiteFixture.Location(response));
                 _site.LoggedIn("boss", "新密码1");
-                var old = SiteFixture.PostBack(_site.NewClient(), "syslogin.aspx", new Dictionary<string, string> { { "txt_adminName", "admin" }, { "txt_pwd", "admin" }, { "btn_login", "登 录" } });
+                var old = SiteFixture.LogIn(_site.NewClient(), "admin", "admin");
                 Assert.Equal("/eWebEditorExt/syslogin.aspx", SiteFixture.Location(old));
             }
             finally

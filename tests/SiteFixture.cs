@@ -62,7 +62,7 @@ namespace eWebEditorExt.Web.Tests
             foreach (string dir in Directory.GetDirectories(from))
             {
                 string name = Path.GetFileName(dir);
-                if (name != "obj" && name != "UploadFile") Copy(dir, Path.Combine(to, name));
+                if (name != "bin" && name != "obj" && name != "UploadFile") Copy(dir, Path.Combine(to, name));
             }
         }
 
@@ -133,11 +133,15 @@ namespace eWebEditorExt.Web.Tests
             return Uri.UnescapeDataString(Encoding.UTF8.GetString(raw));
         }
 
+        public static HttpResponseMessage LogIn(HttpClient client, string name, string password)
+        {
+            return PostBack(client, "syslogin.aspx", new Dictionary<string, string> { { "txt_adminName", name }, { "txt_pwd", password }, { "btn_login", "登 录" } });
+        }
+
         public HttpClient LoggedIn(string name = "admin", string password = "admin")
         {
             var client = NewClient();
-            var response = PostBack(client, "syslogin.aspx", new Dictionary<string, string> { { "txt_adminName", name }, { "txt_pwd", password }, { "btn_login", "登 录" } });
-            Assert.Equal("/eWebEditorExt/manage_index.aspx", Location(response));
+            Assert.Equal("/eWebEditorExt/manage_index.aspx", Location(LogIn(client, name, password)));
             return client;
         }
 
