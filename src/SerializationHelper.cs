@@ -20,7 +20,7 @@ namespace eWebEditorExt.Web
             }
             catch
             {
-                result = null;
+                throw;
             }
             finally
             {

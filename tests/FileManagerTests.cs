@@ -36,6 +36,7 @@ namespace eWebEditorExt.Web.Tests
             MakeFiles("/UploadFile/list/inner/", 1);
             var client = _site.LoggedIn();
             Assert.Contains("/UploadFile/list/", Links(client.GetStringAsync("manage_files.aspx").Result, "manage_files.aspx?path="));
+            Assert.Contains("/UploadFile/list/", Links(client.GetStringAsync("manage_files.aspx?path=/eWebEditorExt/jc_inc/").Result, "manage_files.aspx?path="));
 
             string page1 = client.GetStringAsync("manage_files.aspx?path=/UploadFile/list/").Result;
             Assert.Equal(new[] { "/UploadFile/list/inner/" }, Links(page1, "manage_files.aspx?path="));

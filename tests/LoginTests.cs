@@ -51,6 +51,7 @@ namespace eWebEditorExt.Web.Tests
             var client = _site.NewClient();
             Assert.Contains("<span id=\"Label1\">你还没有登陆！</span>", client.GetStringAsync("error.aspx?label=" + WebUtility.UrlEncode("你还没有登陆！")).Result);
             Assert.Contains("<span id=\"Label1\">位置错误信息！</span>", client.GetStringAsync("error.aspx").Result);
+            Assert.Contains("<span id=\"Label1\">甲 &amp;lt; 乙</span>", client.GetStringAsync("error.aspx?label=" + WebUtility.UrlEncode("甲 &lt; 乙")).Result);
         }
 
         [Fact]

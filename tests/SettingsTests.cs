@@ -29,7 +29,7 @@ namespace eWebEditorExt.Web.Tests
             try
             {
                 var response = SiteFixture.PostBack(_site.LoggedIn(), "manage_modifyPassWord.aspx", Passwords("admin", "admin", "boss", "新密码1"));
-                Assert.Equal("/eWebEditorExt/manage_modifyPassWord.aspx", SiteFixture.Location(response));
+                Assert.StartsWith("<script>alert('修改成功！');location.href='manage_modifyPassWord.aspx'</script>", response.Content.ReadAsStringAsync().Result);
                 _site.LoggedIn("boss", "新密码1");
                 var old = SiteFixture.LogIn(_site.NewClient(), "admin", "admin");
                 Assert.Equal("/eWebEditorExt/syslogin.aspx", SiteFixture.Location(old));
@@ -90,10 +90,14 @@ namespace eWebEditorExt.Web.Tests
             _site.WriteUploadSettings("100", "0");
             byte[] picture = File.ReadAllBytes(_site.MapPath("eWebEditorExt/jc_style/img/pic.gif"));
             var response = SiteFixture.PostBack(_site.LoggedIn(), "manage_watermark.aspx", new Dictionary<string, string> { { C + "btn_upload", "上 传" } },
-                new Dictionary<string, Tuple<string, byte[]>> { { C + "fu_Upload", Tuple.Create("logo.gif", picture) } });
-            string path = "/UploadFile/watermark/logo.gif";
+                new Dictionary<string, Tuple<string, byte[]>> { { C + "fu_Upload", Tuple.Create("logo.png", picture) } });
+            string path = "/UploadFile/watermark/logo.png";
             Assert.Equal(path, SiteFixture.FormFields(response.Content.ReadAsStringAsync().Result)[C + "txt_wPicFilePath"]);
             Assert.Equal(picture, File.ReadAllBytes(_site.MapPath(path)));
+            response = SiteFixture.PostBack(_site.LoggedIn(), "manage_watermark.aspx", new Dictionary<string, string> { { C + "btn_upload", "上 传" } },
+                new Dictionary<string, Tuple<string, byte[]>> { { C + "fu_Upload", Tuple.Create("logo.txt", picture) } });
+            Assert.StartsWith("<script>alert('格式不正确！')</script>", response.Content.ReadAsStringAsync().Result);
+            Assert.False(File.Exists(_site.MapPath("/UploadFile/watermark/logo.txt")));
         }
     }
 }

@@ -120,6 +120,9 @@ namespace eWebEditorExt.Web.Tests
             Assert.StartsWith("<script>alert('格式不正确或是超过允许上传大小');", Upload("img", "big.jpg", new byte[3000]).Content.ReadAsStringAsync().Result);
             Assert.StartsWith("<script>alert('请选择上传文件！');", Upload("file", null, null).Content.ReadAsStringAsync().Result);
             Assert.StartsWith("<script>alert('上传类型参数传递错误！')", Upload(null, "a.txt", new byte[] { 1 }).Content.ReadAsStringAsync().Result);
+            _site.WriteUploadSettings("100", "1");
+            WriteWatermark("pic", "0", "/UploadFile/watermark/none.png");
+            Assert.StartsWith("<script>alert('上传失败！", Upload("img", "photo.jpg", Picture(40, 20, Color.Blue, ImageFormat.Jpeg)).Content.ReadAsStringAsync().Result);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
         {
             if (!object.Equals(Request.QueryString["label"], null))
             {
-                Label1.Text = Request.QueryString["label"].ToString();
+                Label1.Text = HttpUtility.HtmlEncode(Request.QueryString["label"].ToString());
             }
             else
             {

@@ -57,7 +57,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
         {
             if (!IsPostBack)
             {
-                if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath)
+                if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath && IsInUpLoadPath(Request.QueryString["path"].ToString()))
                 {
                     CurrentFolder = Request.QueryString["path"].ToString();
                     if (btn_up.Enabled == false)
@@ -367,6 +367,17 @@ namespace eWebEditorExt.Web.eWebEditorExt
                 }
             }
             return dt;
+        }
+
+        /// <summary>
+        /// 路径是否在上传目录之内
+        /// </summary>
+        /// <param name="folderpath">路径</param>
+        /// <returns>返回结果</returns>
+        private bool IsInUpLoadPath(string folderpath)
+        {
+            string root = Path.GetFullPath(Server.MapPath(g.UpLoadPath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return (Path.GetFullPath(Server.MapPath(folderpath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(root, StringComparison.Ordinal);
         }
 
         #endregion

@@ -36,7 +36,8 @@ namespace eWebEditorExt.Web.eWebEditorExt
         /// </summary>
         private string CreateFileName(string FileExtName)
         {
-            string s=DateTime.Now.ToString();
+            DateTime now = DateTime.Now;
+            string s=now.ToString() + now.ToString("fff");
             s=s.Trim();
             s=s.Replace(":","");
             s=s.Replace("-","");
@@ -107,6 +108,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
                 }
                 if (flag)
                 {
+                    System.Drawing.Image img = null;
                     try
                     {
                         ValidationDirectory(UpLoadPath);
@@ -116,7 +118,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
                         if (GetGenerateInfo().ImageWaterMarkAllow == "1")
                         {
                             string ImageNameWithWaterMark = ImageName.Substring(0, ImageName.LastIndexOf('.')) + "_1" + ImageName.Substring(ImageName.LastIndexOf('.'));
-                            System.Drawing.Image img = System.Drawing.Image.FromFile(Server.MapPath(ImageName));
+                            img = System.Drawing.Image.FromFile(Server.MapPath(ImageName));
 
                             if (img.Width > 10 && img.Height > 10)
                             {
@@ -150,6 +152,8 @@ namespace eWebEditorExt.Web.eWebEditorExt
                                                 g.DrawString(GetImageWaterMarkInfo().WTextContent, f, b, 5, 5);
                                                 break;
                                         }
+                                        f.Dispose();
+                                        b.Dispose();
                                         break;
                                     case "pic":
 
@@ -179,6 +183,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
                                                 break;
                                         }
                                         g.DrawImage(wpic, wrec, 0, 0, wpic.Width, wpic.Height, System.Drawing.GraphicsUnit.Pixel);
+                                        wpic.Dispose();
                                         break;
                                 }
                                 g.Dispose();
@@ -200,9 +205,13 @@ namespace eWebEditorExt.Web.eWebEditorExt
                             SetUploadFilePath(ImageName);
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                       
+                        if (img != null)
+                        {
+                            img.Dispose();
+                        }
+                        Response.Write("<script>alert('上传失败！" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');history.back(-1)</script>");
                     }
                 }
                 else
@@ -247,8 +256,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                         FileUpload1.SaveAs(Server.MapPath(ImageName));
                         SetUploadFilePath(ImageName);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        Response.Write("<script>alert('上传失败！" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');history.back(-1)</script>");
                     }
                 }
                 else
@@ -296,8 +306,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                         FileUpload1.SaveAs(Server.MapPath(ImageName));
                         SetUploadFilePath(ImageName);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        Response.Write("<script>alert('上传失败！" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');history.back(-1)</script>");
                     }
                 }
                 else
@@ -343,8 +354,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                         FileUpload1.SaveAs(Server.MapPath(ImageName));
                         SetUploadFilePath(ImageName);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        Response.Write("<script>alert('上传失败！" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');history.back(-1)</script>");
                     }
                 }
                 else

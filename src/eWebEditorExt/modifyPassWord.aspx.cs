@@ -72,17 +72,16 @@ namespace eWebEditorExt.Web.eWebEditorExt
                     am_new.AdminName = txt_newAdminName.Text;
                     am_new.AdminPassword = GetMD5Str(txt_pass1.Text);
                     AdminManageFactory.SaveAdminManage(am_new);
-                    Response.Write("<script>alert('修改成功！')</script>");
-                    Response.Redirect("manage_modifyPassWord.aspx");
+                    Response.Write("<script>alert('修改成功！');location.href='manage_modifyPassWord.aspx'</script>");
                 }
                 else
                 {
                     Response.Write("<script>alert('原用户名或密码错误！');history.back(-1)</script>");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Response.Write("<script>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');history.back(-1)</script>");
             }
         }
         #endregion

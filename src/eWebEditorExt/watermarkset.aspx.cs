@@ -104,6 +104,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
             rc.WTextFontColor = txt_wTextFontColor.Text;
             rc.WTextFontSize = txt_wTextSize.Text;
             rc.WTextFontType = txt_wTextFontType.Text;
+            rc.WComDiaphaneity = ImageWaterMarkInfoFactory.GetImageWaterMarkInfo().WComDiaphaneity;
             ImageWaterMarkInfoFactory.SaveImageWaterMarkInfo(rc);
             rc = null;
            
@@ -118,6 +119,11 @@ namespace eWebEditorExt.Web.eWebEditorExt
         {
             if (fu_Upload.HasFile)
             {
+                if (Array.IndexOf(GenerateConfigInfoFactory.GetGenerateConfigInfo().UpLoadImageAllowType.ToLower().Split(new char[] { '|' }), Path.GetExtension(fu_Upload.FileName).ToLower()) < 0)
+                {
+                    Response.Write("<script>alert('格式不正确！')</script>");
+                    return;
+                }
                 string path1 = GenerateConfigInfoFactory.GetGenerateConfigInfo().UpLoadPath +"watermark/";
 
                 if (!Directory.Exists(Server.MapPath(path1)))
