@@ -18,10 +18,6 @@ namespace eWebEditorExt.Web
                 XmlSerializer serializer = new XmlSerializer(Type);
                 result = serializer.Deserialize(stream);
             }
-            catch
-            {
-                throw;
-            }
             finally
             {
                 if (stream != null)

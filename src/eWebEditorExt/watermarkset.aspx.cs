@@ -119,12 +119,13 @@ namespace eWebEditorExt.Web.eWebEditorExt
         {
             if (fu_Upload.HasFile)
             {
-                if (Array.IndexOf(GenerateConfigInfoFactory.GetGenerateConfigInfo().UpLoadImageAllowType.ToLower().Split(new char[] { '|' }), Path.GetExtension(fu_Upload.FileName).ToLower()) < 0)
+                GenerateConfigInfo gc = GenerateConfigInfoFactory.GetGenerateConfigInfo();
+                if (Array.IndexOf(gc.UpLoadImageAllowType.ToLower().Split(new char[] { '|' }), Path.GetExtension(fu_Upload.FileName).ToLower()) < 0)
                 {
                     Response.Write("<script>alert('格式不正确！')</script>");
                     return;
                 }
-                string path1 = GenerateConfigInfoFactory.GetGenerateConfigInfo().UpLoadPath +"watermark/";
+                string path1 = gc.UpLoadPath +"watermark/";
 
                 if (!Directory.Exists(Server.MapPath(path1)))
                 {
