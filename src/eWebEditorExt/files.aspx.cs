@@ -57,7 +57,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
         {
             if (!IsPostBack)
             {
-                if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath && IsInUpLoadPath(Request.QueryString["path"].ToString()))
+                if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != generateConfig.UpLoadPath && IsInUpLoadPath(Request.QueryString["path"].ToString()))
                 {
                     CurrentFolder = Request.QueryString["path"].ToString();
                     if (btn_up.Enabled == false)
@@ -71,7 +71,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
                     {
                         btn_up.Enabled = false;
                     }
-                    CurrentFolder = g.UpLoadPath;
+                    CurrentFolder = generateConfig.UpLoadPath;
                 }
                 BindDirectoryList(CurrentFolder);
                 BindFileList(CurrentFolder);
@@ -121,7 +121,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
         /// <param name="e"></param>
         protected void btn_up_Click(object sender, EventArgs e)
         {
-            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath)
+            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != generateConfig.UpLoadPath)
             {
                 string path = Request.QueryString["path"].ToString();
                 path = path.Replace("%2f", "/");
@@ -150,7 +150,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 Directory.Delete(Server.MapPath(FolderPath), true);
             }
-            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath)
+            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != generateConfig.UpLoadPath)
             {
                 string path = Request.QueryString["path"].ToString();
                 path = path.Replace("%2f", "/");
@@ -168,12 +168,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
         /// <param name="e"></param>
         protected void GV_Files_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            string FolderPath = GV_Files.DataKeys[e.RowIndex].Value.ToString();
-            if (File.Exists(Server.MapPath(FolderPath)))
+            string FilePath = GV_Files.DataKeys[e.RowIndex].Value.ToString();
+            if (File.Exists(Server.MapPath(FilePath)))
             {
-                File.Delete(Server.MapPath(FolderPath));
+                File.Delete(Server.MapPath(FilePath));
             }
-            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != g.UpLoadPath)
+            if (!object.Equals(Request.QueryString["path"], null) && Request.QueryString["path"].ToString() != "" && Request.QueryString["path"].ToString() != generateConfig.UpLoadPath)
             {
                 string path = Request.QueryString["path"].ToString();
                 path = path.Replace("%2f", "/");
@@ -376,12 +376,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
         /// <returns>返回结果</returns>
         private bool IsInUpLoadPath(string folderpath)
         {
-            string root = Path.GetFullPath(Server.MapPath(g.UpLoadPath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string root = Path.GetFullPath(Server.MapPath(generateConfig.UpLoadPath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return (Path.GetFullPath(Server.MapPath(folderpath)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(root, StringComparison.Ordinal);
         }
 
         #endregion
 
-        private GenerateConfigInfo g = GenerateConfigInfoFactory.GetGenerateConfigInfo();
+        private GenerateConfigInfo generateConfig = GenerateConfigInfoFactory.GetGenerateConfigInfo();
     }
 }
