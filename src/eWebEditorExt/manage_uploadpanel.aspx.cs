@@ -91,12 +91,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 bool flag=false;
                 string[] fileext=null;
-                string temp = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
+                string fileExtName = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
                 string UpLoadImageAllowType = GetGenerateInfo().UpLoadImageAllowType;
                 fileext = UpLoadImageAllowType.Split(new char[] { '|' });
                 for (int i = 0; i < fileext.Length; i++)
                 {
-                    if (temp == fileext[i].ToLower())
+                    if (fileExtName == fileext[i].ToLower())
                     {
                         float fileSize = FileUpload1.PostedFile.ContentLength / 1024;
                         if (Convert.ToSingle(GetGenerateInfo().UpLoadImageAllowSize) >= fileSize)
@@ -232,12 +232,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 bool flag=false;
                 string[] fileext =null;
-                string temp = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
-                string UpLoadImageAllowType = GetGenerateInfo().UpLoadFlashAllowType;
-                fileext = UpLoadImageAllowType.Split(new char[] { '|' });
+                string fileExtName = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
+                string UpLoadFlashAllowType = GetGenerateInfo().UpLoadFlashAllowType;
+                fileext = UpLoadFlashAllowType.Split(new char[] { '|' });
                 for (int i = 0; i < fileext.Length; i++)
                 {
-                    if (temp == fileext[i].ToLower())
+                    if (fileExtName == fileext[i].ToLower())
                     {
                         float fileSize = FileUpload1.PostedFile.ContentLength / 1024;
                         if (Convert.ToSingle(GetGenerateInfo().UpLoadFlashAllowSize) >= fileSize)
@@ -252,9 +252,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                     try{
                         ValidationDirectory(UpLoadPath);
                         ValidationDirectory(UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/");
-                        string ImageName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/" + CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
-                        FileUpload1.SaveAs(Server.MapPath(ImageName));
-                        SetUploadFilePath(ImageName);
+                        string FileName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/" + CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
+                        FileUpload1.SaveAs(Server.MapPath(FileName));
+                        SetUploadFilePath(FileName);
                     }
                     catch (Exception ex)
                     {
@@ -280,12 +280,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 bool flag=false;
                 string[] fileext=null;
-                string temp = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
-                string UpLoadImageAllowType = GetGenerateInfo().UpLoadVideoAllowType;
-                fileext = UpLoadImageAllowType.Split(new char[] { '|' });
+                string fileExtName = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
+                string UpLoadVideoAllowType = GetGenerateInfo().UpLoadVideoAllowType;
+                fileext = UpLoadVideoAllowType.Split(new char[] { '|' });
                 for (int i = 0; i < fileext.Length; i++)
                 {
-                    if (temp == fileext[i].ToLower())
+                    if (fileExtName == fileext[i].ToLower())
                     {
                         float fileSize = FileUpload1.PostedFile.ContentLength / 1024;
                         if (Convert.ToSingle(GetGenerateInfo().UpLoadVideoAllowSize) >= fileSize)
@@ -302,9 +302,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                        
                         ValidationDirectory(UpLoadPath );
                         ValidationDirectory(UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/");
-                       string ImageName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") +"/"+ CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
-                        FileUpload1.SaveAs(Server.MapPath(ImageName));
-                        SetUploadFilePath(ImageName);
+                       string FileName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") +"/"+ CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
+                        FileUpload1.SaveAs(Server.MapPath(FileName));
+                        SetUploadFilePath(FileName);
                     }
                     catch (Exception ex)
                     {
@@ -329,12 +329,12 @@ namespace eWebEditorExt.Web.eWebEditorExt
             {
                 string[] fileext=null;
                 bool flag=false;
-                string temp = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
-                string UpLoadImageAllowType = GetGenerateInfo().UpLoadOtherAllowType;
-                fileext = UpLoadImageAllowType.Split(new char[] { '|' });
+                string fileExtName = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
+                string UpLoadOtherAllowType = GetGenerateInfo().UpLoadOtherAllowType;
+                fileext = UpLoadOtherAllowType.Split(new char[] { '|' });
                 for (int i = 0; i < fileext.Length; i++)
                 {
-                    if (temp == fileext[i].ToLower())
+                    if (fileExtName == fileext[i].ToLower())
                     {
                         float fileSize = FileUpload1.PostedFile.ContentLength / 1024;
                         if (Convert.ToSingle(GetGenerateInfo().UpLoadOtherAllowSize) >= fileSize)
@@ -350,9 +350,9 @@ namespace eWebEditorExt.Web.eWebEditorExt
                     {
                         ValidationDirectory(UpLoadPath);
                         ValidationDirectory(UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/");
-                        string ImageName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/" + CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
-                        FileUpload1.SaveAs(Server.MapPath(ImageName));
-                        SetUploadFilePath(ImageName);
+                        string FileName = UpLoadPath + DateTime.Now.ToString("yyyy-MM") + "/" + CreateFileName(System.IO.Path.GetExtension(FileUpload1.FileName));
+                        FileUpload1.SaveAs(Server.MapPath(FileName));
+                        SetUploadFilePath(FileName);
                     }
                     catch (Exception ex)
                     {
