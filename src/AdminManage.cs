@@ -27,18 +27,18 @@ namespace eWebEditorExt.Web
         /// <returns></returns>
         public static AdminManage GetAdminManage()
         {
-            AdminManage rd = null;
+            AdminManage am = null;
             string path = HttpContext.Current.Server.MapPath("jc_inc/admin.config");
             try
             {
                 
-                rd = (AdminManage)SerializationHelper.Load(path, typeof(AdminManage));
+                am = (AdminManage)SerializationHelper.Load(path, typeof(AdminManage));
             }
             catch
             {
                 throw (new Exception("配置文件发生错误！"));
             }
-            return rd;
+            return am;
         }
         /// <summary>
         /// 保存管理员信息

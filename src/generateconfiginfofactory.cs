@@ -13,17 +13,17 @@ namespace eWebEditorExt.Web
         /// </summary>
         public static GenerateConfigInfo GetGenerateConfigInfo()
         {
-            GenerateConfigInfo RuleCfg = null;
+            GenerateConfigInfo configInfo = null;
             string configPath = System.Web.HttpContext.Current.Server.MapPath("jc_inc/GenerateConfigInfo.config");
             try
             {
-                RuleCfg = (GenerateConfigInfo)SerializationHelper.Load(configPath, typeof(GenerateConfigInfo));
+                configInfo = (GenerateConfigInfo)SerializationHelper.Load(configPath, typeof(GenerateConfigInfo));
             }
             catch
             {
                 throw new Exception("配置文件发生错误！");
             }
-            return RuleCfg;
+            return configInfo;
         }
         /// <summary>
         /// 保存配置信息

@@ -5,7 +5,7 @@ namespace eWebEditorExt.Web
         private string _wComType;
         private string _wComDiaphaneity;
         private string _wComLocation;
-        private string _wTextSize;
+        private string _wTextFontSize;
         private string _wTextFontColor;
         private string _wTextFontType;
         private string _wTextContent;
@@ -42,8 +42,8 @@ namespace eWebEditorExt.Web
         /// </summary>
         public string WTextFontSize
         {
-            get { return _wTextSize; }
-            set { _wTextSize = value; }
+            get { return _wTextFontSize; }
+            set { _wTextFontSize = value; }
         }
         /// <summary>
         /// 文字字体颜色

@@ -13,17 +13,17 @@ namespace eWebEditorExt.Web
         /// </summary>
         public static ImageWaterMarkInfo GetImageWaterMarkInfo()
         {
-            ImageWaterMarkInfo RuleCfg = null;
+            ImageWaterMarkInfo configInfo = null;
             string configPath = System.Web.HttpContext.Current.Server.MapPath("jc_inc/ImageWaterMarkInfo.config");
             try
             {
-                RuleCfg = (ImageWaterMarkInfo)SerializationHelper.Load(configPath, typeof(ImageWaterMarkInfo));
+                configInfo = (ImageWaterMarkInfo)SerializationHelper.Load(configPath, typeof(ImageWaterMarkInfo));
             }
             catch
             {
                 throw new Exception("配置文件发生错误！");
             }
-            return RuleCfg;
+            return configInfo;
         }
         /// <summary>
         /// 保存配置信息

@@ -34,13 +34,13 @@ namespace eWebEditorExt.Web.eWebEditorExt
         private string GetMD5Str(string str)
         {
             MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-            byte[] byte1 = md5.ComputeHash(System.Text.Encoding.GetEncoding("GB2312").GetBytes(str));
+            byte[] hash = md5.ComputeHash(System.Text.Encoding.GetEncoding("GB2312").GetBytes(str));
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
-            for (int i = 0; i < byte1.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
-                sb.Append(byte1[i].ToString("x").PadLeft(2, '0'));
+                sb.Append(hash[i].ToString("x").PadLeft(2, '0'));
             }
 
             return sb.ToString();
