@@ -79,7 +79,7 @@ namespace eWebEditorExt.Web.eWebEditorExt
             rc.UpLoadImageAllowType = txt_imageType.Text;
             rc.UpLoadOtherAllowSize = txt_OtherSize.Text;
             rc.UpLoadOtherAllowType = txt_OtherType.Text;
-            rc.UpLoadPath = txt_upLoadPath.Text != "" ? txt_upLoadPath.Text : "";
+            rc.UpLoadPath = txt_upLoadPath.Text;
             rc.UpLoadVideoAllowSize = txt_VideoSize.Text;
             rc.UpLoadVideoAllowType = txt_VideoType.Text;
             if (rbtn_watermark.Items[0].Selected)
